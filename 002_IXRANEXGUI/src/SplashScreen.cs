@@ -1,0 +1,9 @@
+namespace IXRANEX.GUI
+{
+    public class SplashScreen
+    {
+        public SplashScreen()
+        {
+        }
+    }
+}
