@@ -107,13 +107,13 @@ namespace IXRANEX.Image.ViewTransforms
             {
                 _byteImage = inputImage.CreateEqual(ImageDataFormat.Byte1x8u, 3);
             }
-            else if (!_byteImage.CompareSize(inputImage))
+            else if (!_byteImage.CompareImageSize(inputImage))
             {
                 _byteImage.Free();
                 _byteImage = inputImage.CreateEqual(ImageDataFormat.Byte1x8u, 3);
             }
 
-            VMImage temp = VMImage.CreateHeader(inputImage.Width, inputImage.Height, ImageDataFormat.Float1x32f, 3);
+            VMImage temp = VMImage.CreateHeader(inputImage.ImageWidth, inputImage.ImageHeight, ImageDataFormat.Float1x32f, 3);
 
             temp.AllocateImageData(false);
             // Each iteration writes only its own band of temp and _byteImage, so the three bands

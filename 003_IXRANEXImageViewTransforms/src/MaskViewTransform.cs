@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using IXRANEX.Image.Annotation;
 
 namespace IXRANEX.Image.ViewTransforms
 {

@@ -1,6 +1,5 @@
 using IXRANEX.Image.ExtraData;
 using IXRANEX.Image.ViewTransforms.MonoBand;
-using IXRANEX.Image.ImageLayers;
 namespace IXRANEX.Image.ViewTransforms
 {
     /// <summary>

@@ -9,7 +9,7 @@ namespace IXRANEX.Image.ViewTransforms.MultiBand
     /// Keeps the last converted image so GetPixelValue can read it, and reuses one converter until
     /// the illumination changes.
     /// </summary>
-    public class SRGBViewTransform : IMultiBandWithIluminationViewTransform
+    public partial class SRGBViewTransform : IMultiBandWithIluminationViewTransform
     {
         private VMImage _sRGBImage = null;
         private SpectraNames _lastUsedNaturalColorConverterType;
@@ -27,7 +27,7 @@ namespace IXRANEX.Image.ViewTransforms.MultiBand
             // Only one converted image is held at a time, so the previous one is freed before it
             // is replaced.
             if (_sRGBImage != null) _sRGBImage.Free();
-            _sRGBImage = image.CreateEqual(ImageDataFormat.Byte, image.Bands);
+            _sRGBImage = image.CreateEqual(ImageDataFormat.Byte1x8u, image.Bands);
             GetNaturalColorConversion(iluminationType).ConvertToByteRGB(image, _sRGBImage);
             return DotNetBitmapIO.GetBitmap(_sRGBImage);
         }
