@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Design;
-using IXRANEX.Authentication.Shared;
 
 namespace IXRANEX.GUI
 {

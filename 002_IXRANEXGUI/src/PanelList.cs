@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using IXRANEX.Authentication;
-using IXRANEX.GUI.Interfaces;
 
 namespace IXRANEX.GUI
 {

@@ -1,0 +1,11 @@
+namespace IXRANEX.Illumination
+{
+    public enum OpticalFilterType
+    {
+        None,
+        NoFilter,
+        BandPass,
+        LowPass,
+        HighPass
+    }
+}

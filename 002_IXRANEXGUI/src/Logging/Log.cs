@@ -1,0 +1,9 @@
+namespace IXRANEX.Logging
+{
+    /// <summary>
+    /// The log that a panel holds.
+    /// </summary>
+    public class Log
+    {
+    }
+}
