@@ -168,6 +168,10 @@ namespace IXRANEX.GUI
         /// </summary>
         private void comboBoxInfoFilterType_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Mono's combo box clears the selection, with this event, when the selected item is
+            // removed or an item it lacks is selected; .NET keeps it and raises nothing.
+            if (this.comboBoxInfoFilterType.SelectedItem == null)
+                return;
             OpticalFilterType filterType = (OpticalFilterType) this.comboBoxInfoFilterType.SelectedItem;
             switch (filterType)
             {

@@ -106,15 +106,17 @@ namespace IXRANEX.GUI {
                 m_ButtonPanels.Add(panel, pnlButton);
                 // The sender must be a panel registered above, or the lookup throws. The event may
                 // come from another thread, so the change is marshalled onto the UI thread.
-                panel.EnableSelectorControlChanged += (o, e) => {
-                    if (this.InvokeRequired) {
-                        this.Invoke((MethodInvoker)(() => {
-                            m_ButtonPanels[o as PanelBase].Enabled = e.Value;
-                        }));
-                    } else {
-                        m_ButtonPanels[o as PanelBase].Enabled = e.Value;
-                    }
-                };
+                panel.EnableSelectorControlChanged += Panel_EnableSelectorControlChanged;
+            }
+        }
+
+        protected void Panel_EnableSelectorControlChanged(object o, EventArgs<bool> e) {
+            if (this.InvokeRequired) {
+                this.Invoke((MethodInvoker)(() => {
+                    m_ButtonPanels[o as PanelBase].Enabled = e.Value;
+                }));
+            } else {
+                m_ButtonPanels[o as PanelBase].Enabled = e.Value;
             }
         }
 

@@ -94,6 +94,7 @@ namespace IXRANEX.GUI {
 
                 m_ButtonPanels.Add(panel, pnlButton);
                 buttons.Add(panel, button);
+                panel.EnableSelectorControlChanged += Panel_EnableSelectorControlChanged;
             }
         }
 
