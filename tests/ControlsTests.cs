@@ -218,7 +218,8 @@ namespace IXRANEX.Tests
             var files = Enumerable.Range(0, 4).Select(i => Path.Combine(folder, "f" + i + ".txt")).ToArray();
             foreach (var file in files)
                 File.WriteAllText(file, "");
-            string key = @"Software\" + Application.CompanyName + @"\" + Application.ProductName + @"\MRU";
+            string company = @"Software\" + Application.CompanyName;
+            bool companyExisted = Registry.CurrentUser.OpenSubKey(company) != null;
             try
             {
                 var mru = new MRUStripMenu(3);
@@ -242,7 +243,7 @@ namespace IXRANEX.Tests
             }
             finally
             {
-                Registry.CurrentUser.DeleteSubKeyTree(key, false);
+                Registry.CurrentUser.DeleteSubKeyTree(companyExisted ? company + @"\" + Application.ProductName + @"\MRU" : company, false);
                 Directory.Delete(folder, true);
             }
         }

@@ -39,15 +39,15 @@ namespace IXRANEX.Lab
 
         public static GUI.ViewTransformOption GetGrayscaleViewTransformOption()
         {
-            return GUI.ViewTransformOption.From<GUI.GrayscaleViewTransform>();
+            return GUI.ViewTransformOption.From<Image.ViewTransforms.MonoBand.GrayScaleViewTransform>();
         }
         public static GUI.ViewTransformOption GetRGBViewTransformOption()
         {
-            return GUI.ViewTransformOption.From<GUI.RgbViewTransform>();
+            return GUI.ViewTransformOption.From<Image.ViewTransforms.MultiBand.RGBCommonScaleViewTransform>();
         }
         public static GUI.ViewTransformOption Get_sRGBViewTransformOption()
         {
-            return GUI.ViewTransformOption.From<GUI.sRgbViewTransform>();
+            return GUI.ViewTransformOption.From<Image.ViewTransforms.MultiBand.SRGBViewTransform>();
         }
 
         private static System.Collections.Generic.IEnumerable<ViewTransformOption> DefaultOptions()
@@ -81,7 +81,7 @@ namespace IXRANEX.Lab
         /// </summary>
         private static ViewTransformOption GetAnyViewtransformOptionFromName(string title)
         {
-            return ViewTransformOption.From(Plugins.PluginLoader.LoadPlugins(typeof(ViewTransformAttribute), typeof(ViewTransform))
+            return ViewTransformOption.From(Plugins.PluginLoader.LoadPlugins(typeof(ViewTransformAttribute), typeof(Image.ViewTransforms.IViewTransform))
                 .FirstOrDefault(t => ViewTransformAttribute.GetFromType(t).Title == title));
         }
 

@@ -29,7 +29,7 @@ namespace IXRANEX.Lab
                     VMImage img = null;
                     // Allocating a 1x1 image makes the imaging library load, and CheckIpp turns a
                     // load failure into a reported error.
-                    Action a1 = () => { img = new VMImage(1, 1, ImageDataFormat.VmFltPacked1Layer); };
+                    Action a1 = () => { img = new VMImage(1, 1, ImageDataFormat.Float1x32f); };
                     RuntimeDependencyCheckerOnIppAndMKL.CheckIpp(a1);
                     img?.Free();
                     Action a2 = () =>

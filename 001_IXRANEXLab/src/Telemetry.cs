@@ -135,7 +135,7 @@ namespace IXRANEX.Lab
         public static void Success(IDisposable operation, bool success)
         {
             // Only a holder from StartOperation is affected. Any other IDisposable is ignored.
-            if (operation is IOperationHolder<OperationTelemetry> op)
+            if (operation is IOperationHolder<DependencyTelemetry> op)
                 op.Telemetry.Success = success;
         }
         
@@ -198,6 +198,7 @@ namespace IXRANEX.Lab
                 OnSend = sendItems.Add,
             };
             conf.InstrumentationKey = Guid.NewGuid().ToString();
+            conf.TelemetryInitializers.Add(_serialNumberInitializer);
             conf.TelemetryInitializers.Add(new OperationCorrelationTelemetryInitializer());
             _tc = new TelemetryClient(conf);
             return sendItems;
