@@ -84,7 +84,6 @@ namespace IXRANEX.Image.IppNew
             if (mask == null)
                 return null;
             IppData.CheckSize(image, mask);
-            IppData.CheckFormat(image, ImageDataFormat.Byte1x8u, ImageDataFormat.Int1x16s, ImageDataFormat.Float1x32f);
             return mask.GetBandData(maskBand);
         }
     }
