@@ -33,6 +33,8 @@ namespace IXRANEX.Tests
                     Console.Write("world!");
                     Pump(2000, () => viewer.Text.EndsWith("world!"));
                     Assert.Equal("elloworld!", viewer.Text);
+                    // The viewer never stops its own timer, which takes the console over again.
+                    Field<System.Timers.Timer>(viewer, "timer").Stop();
                 }
             }
             finally
@@ -73,6 +75,13 @@ namespace IXRANEX.Tests
                 var point = list.PointToScreen(new Point(10, list.Items[1].Top + 5));
                 list.Drag(new DragEventArgs(new DataObject(buttons[3]), 1, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.Equal(new[] { "b1", "b3", "b0", "b2" }, list.Items.Select(b => b.Text));
+                // Below the last item is the end; on an item's own upper half nothing moves.
+                point = list.PointToScreen(new Point(10, list.Items[3].Bottom + 20));
+                list.Drag(new DragEventArgs(new DataObject(buttons[1]), 1, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.Equal(new[] { "b3", "b0", "b2", "b1" }, list.Items.Select(b => b.Text));
+                point = list.PointToScreen(new Point(10, list.Items[1].Top + 5));
+                list.Drag(new DragEventArgs(new DataObject(buttons[0]), 1, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.Equal(new[] { "b3", "b0", "b2", "b1" }, list.Items.Select(b => b.Text));
 
                 // As from a Remove button outside the list, which takes the focus.
                 var remove = new Button();
