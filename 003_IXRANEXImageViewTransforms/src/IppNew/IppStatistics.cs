@@ -31,7 +31,7 @@ namespace IXRANEX.Image.IppNew
             for (int i = 0; i < data.Length; i++)
             {
                 var v = data[i];
-                if (float.IsNaN(v) || (maskData != null && maskData[i] == 0))
+                if (!Counts(data, maskData, i))
                     continue;
                 var p = new Point(i % image.ImageWidth, i / image.ImageWidth);
                 if (!found || v < min)
@@ -69,7 +69,7 @@ namespace IXRANEX.Image.IppNew
             long count = 0;
             for (int i = 0; i < data.Length; i++)
             {
-                if (float.IsNaN(data[i]) || (maskData != null && maskData[i] == 0))
+                if (!Counts(data, maskData, i))
                     continue;
                 sum += data[i];
                 sumSquares += (double)data[i] * data[i];
@@ -77,6 +77,14 @@ namespace IXRANEX.Image.IppNew
             }
             mean = count > 0 ? sum / count : 0;
             std = count > 0 ? Math.Sqrt(Math.Max(0, sumSquares / count - mean * mean)) : 0;
+        }
+
+        /// <summary>
+        /// Whether pixel i counts: not NaN, and set in the mask where there is one.
+        /// </summary>
+        internal static bool Counts(float[] data, float[] maskData, int i)
+        {
+            return !float.IsNaN(data[i]) && (maskData == null || maskData[i] != 0);
         }
 
         internal static float[] GetMask(VMImage image, VMImage mask, int maskBand)

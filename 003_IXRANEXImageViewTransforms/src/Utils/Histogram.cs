@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using IXRANEX.Image.IppNew;
 
 namespace IXRANEX.Image.Utils
@@ -37,22 +38,17 @@ namespace IXRANEX.Image.Utils
             var data = image.GetBandData(band);
             var maskData = IppStatistics.GetMask(image, mask, 0);
 
-            double min = double.MaxValue, max = double.MinValue;
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (float.IsNaN(data[i]) || (maskData != null && maskData[i] == 0))
-                    continue;
-                min = Math.Min(min, data[i]);
-                max = Math.Max(max, data[i]);
-            }
+            float min = 0, max = 0;
+            Point minPos = default(Point), maxPos = default(Point);
+            IppStatistics.MinMaxPosition(image, band, mask, 0, ref min, ref max, ref minPos, ref maxPos);
             _min = min;
-            _binWidth = max > min ? (max - min) / bins : 0;
+            _binWidth = max > min ? ((double)max - min) / bins : 0;
 
             for (int i = 0; i < data.Length; i++)
             {
-                if (float.IsNaN(data[i]) || (maskData != null && maskData[i] == 0))
+                if (!IppStatistics.Counts(data, maskData, i))
                     continue;
-                int bin = _binWidth > 0 ? (int)((data[i] - min) / _binWidth) : 0;
+                int bin = _binWidth > 0 ? (int)((data[i] - _min) / _binWidth) : 0;
                 _counts[Math.Min(bin, bins - 1)]++;
                 _total++;
             }
