@@ -30,6 +30,8 @@ namespace IXRANEX.Example
                 return 1;
             }
             var outDir = Directory.CreateDirectory(args[0]).FullName;
+            // The first folder lookup sets up the lab's folders, the log folder among them.
+            Console.WriteLine("Logs in " + PrivovioLabFolders.GetDefaultFolder(PrivovioLabFolders.FolderName.LOG_FOLDER));
 
             var form = new Form { Text = "IXRANEX example", ClientSize = new System.Drawing.Size(400, 60) };
             var strip = new ThreadedStatusStrip { ProgressDisplayMode = ProgressDisplayMode.Single };
