@@ -192,6 +192,10 @@ namespace IXRANEX.Tests
             var folderEditor = (UITypeEditor)folderContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
             Answer(f => f.GetType().Name == "DialogForm", f => ((Button)f.CancelButton).PerformClick());
             Assert.Equal("kept", folderEditor.EditValue(folderContext, folderContext, "kept"));
+
+            // Without a context the base editors hand the value back unchanged.
+            Assert.Equal("keep.txt", gridEditor.EditValue(null, null, "keep.txt"));
+            Assert.Equal("keep", folderEditor.EditValue(null, null, "keep"));
         }
     }
 }

@@ -28,7 +28,7 @@ namespace IXRANEX.GUI
             // attributes from, so the base editor returns the value unchanged.
             if (context == null || provider == null || context.Instance == null)
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             FileDialog dialog = this.SetupDialog(context, value);

@@ -86,7 +86,7 @@ namespace IXRANEX.GUI
             }
             // Without a context, provider or instance, the value is handed to the base editor
             // unchanged.
-            return base.EditValue(provider, value);	// return whatever we got passed
+            return base.EditValue(context, provider, value);	// return whatever we got passed
         }
 
         /// <summary>
