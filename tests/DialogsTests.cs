@@ -67,6 +67,7 @@ namespace IXRANEX.Tests
                 dialog.ExpandToAllowNumLines = 5;
                 Assert.Equal(expected, dialog.Height);
                 Assert.True(dialog.Height > height);
+                Assert.Equal(5, dialog.ExpandToAllowNumLines);
             }
         }
 

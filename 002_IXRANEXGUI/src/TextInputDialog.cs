@@ -63,6 +63,7 @@ namespace IXRANEX.GUI
         // The form grows by the gap between the label height times the line count and the current
         // text box height. For example, a label of 20, 4 lines and a box of 20 add 60 pixels. A
         // count smaller than the box shrinks the form.
+        numLinesToDisplay = value;
         var num = value;
         var heightPer = label.Height;
         var curExpandedHeight = label.Height*num;
