@@ -133,6 +133,7 @@ namespace IXRANEX.Tests
                 Assert.False(Directory.Exists(Path.Combine(old, "Workspaces")));
                 Assert.False(Directory.Exists(Path.Combine(old, "Logs")));
                 Assert.False(File.Exists(Path.Combine(old, PrivovioLabFolders.LabConfigurationFileName)));
+                Assert.Empty(Directory.GetFiles(PrivovioLabFolders.LogFolder, "ErrorLog_*"));
 
                 foreach (PrivovioLabFolders.FolderName name in Enum.GetValues(typeof(PrivovioLabFolders.FolderName)))
                     Assert.True(Directory.Exists(PrivovioLabFolders.GetDefaultFolder(name)), name.ToString());

@@ -209,20 +209,9 @@ namespace IXRANEX.Lab
                 foreach (var subdir in dirs)
                 {
                     var temppath = Path.Combine(destDirName, subdir.Name);
-                    // Recursion moves the subfolder's contents first, so the subfolder can be
-                    // removed below once it is empty.
+                    // Recursion moves the subfolder's contents and then removes the subfolder
+                    // itself once it is empty.
                     DirectoryMove(subdir.FullName, temppath, copySubDirs);
-                    try
-                    {
-                        // Directory deletion here is not recursive. It throws if any file was left
-                        // behind by a failed copy or delete, and the leftovers stay in place.
-                        subdir.Delete();
-                    }
-                    catch (Exception ex)
-                    {
-                        Console.WriteLine($"Could not remove legacy directory {subdir}. Close PrivovioLab and remove it manually.");
-                        PrivovioLabLogHandler.LogExceptionToErrorLog(ex);
-                    }
                 }
             }
 
