@@ -468,6 +468,7 @@ namespace IXRANEX.Tests
                 var text = File.ReadAllText(log);
                 Assert.Contains("PresentationFramework", text);
                 Assert.DoesNotContain("Runtime dependency check", text);
+                Assert.DoesNotContain("System.Threading.Tasks.Extensions", text);
             }
         }
 
