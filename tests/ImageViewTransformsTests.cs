@@ -233,6 +233,7 @@ namespace IXRANEX.Tests
                 Assert.True(red.R > 200 && red.G < red.R / 2 && red.B < 60, red.ToString());
                 var green = Pixel(bitmap, 3, 0);
                 Assert.True(green.G > green.R + 50 && green.G > green.B + 50, green.ToString());
+                Assert.Equal(red, Pixel(new SRGBViewTransform().GetBitmap(image), 2, 0));
                 Assert.Equal("255 255 255", view.GetPixelValue(0, 0));
 
                 var underA = view.GetBitmap(image, SpectraNames.A);

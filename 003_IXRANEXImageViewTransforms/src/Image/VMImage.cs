@@ -34,6 +34,7 @@ namespace IXRANEX.Image
             BandWavelengths = new float[bands];
             ExtraData = new Dictionary<string, string>();
             ImageLayers = new List<ImageLayer>();
+            ImageSpectraNames = new ImageSpectraNames();
         }
 
         public int ImageWidth { get; private set; }
@@ -57,7 +58,7 @@ namespace IXRANEX.Image
         public List<ImageLayer> ImageLayers { get; private set; }
 
         /// <summary>
-        /// The illuminants the image can be shown under; null when the image has none.
+        /// The illuminants the image can be shown under; empty when the image has none.
         /// </summary>
         public ImageSpectraNames ImageSpectraNames { get; set; }
 
