@@ -421,6 +421,15 @@ namespace IXRANEX.Tests
 
                 panels[2].EnableSelectorControl = false;
                 Assert.False(ButtonOf(panels[2]).Parent.Enabled, "button 2");
+
+                // A user allowed no panel hides the active one, and a new frame shows none.
+                user.SetUserLevel(-1);
+                Assert.Null(list.ActivePanel);
+                Assert.False(panels[0].Visible, "panel 0 for no user");
+                frame.SetPanelList(list);
+                Assert.False(panels[0].Visible, "panel 0 in the frame");
+                selector.DeleteList();
+                panels[2].EnableSelectorControl = true;
             }
         }
 

@@ -49,18 +49,18 @@ namespace IXRANEX.GUI
                 foreach (PanelBase p in m_PanelList.Panels)
                 {
                     Controls.Add(p);
-                    // Every panel fills the frame and starts hidden. Panel 0 is selected
-                    // afterwards, and again on every ListChanged, so the selection resets to the
-                    // first panel. An empty list selects nothing but is still watched.
+                    // Every panel fills the frame and starts hidden. The first allowed panel is
+                    // selected afterwards, and again on every ListChanged, so the selection resets
+                    // to it. A list with no allowed panel selects nothing but is still watched.
                     p.Dock = DockStyle.Fill;
                     p.Hide();
                 }
 
             if (m_PanelList != null)
             {
-                if (m_PanelList.Count > 0)
+                if (m_PanelList.AllowedPanels.Length > 0)
                 {
-                    m_PanelList.SelectPanel(0);                                    
+                    m_PanelList.SelectPanel(m_PanelList.AllowedPanels[0]);
                 }
                 m_PanelList.ListChanged += new EventHandler(m_PanelList_ListChanged);
             }

@@ -136,8 +136,12 @@ namespace IXRANEX.GUI
 
                     if (allowed.Length > 0)
                         SelectPanel(allowed[0]);
-                    else                    
-                        m_ActivePanel = null;                    
+                    else
+                    {
+                        m_ActivePanel.SelectedPanel = false;
+                        m_ActivePanel.Hide();
+                        m_ActivePanel = null;
+                    }
                 }
             }
         }

@@ -58,6 +58,10 @@ namespace IXRANEX.GUI {
 
         public override void DeleteList() {
             // Remove all the buttons
+            foreach (KeyValuePair<PanelBase, Panel> entry in m_ButtonPanels) {
+                entry.Key.EnableSelectorControlChanged -= Panel_EnableSelectorControlChanged;
+                entry.Value.Dispose();
+            }
             m_ButtonPanels.Clear();
             Controls.Clear();
         }
