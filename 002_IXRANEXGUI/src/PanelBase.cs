@@ -29,7 +29,7 @@ namespace IXRANEX.GUI
             // Stock icon used until a caller sets Icon.
             Icon = SystemIcons.Exclamation.ToBitmap();
 
-            toolTip = new ToolTip();
+            toolTip = new ToolTip(components);
             // Delays are in milliseconds: a tip appears after 1 s, stays 5 s, and moves between
             // controls after 0.5 s.
             toolTip.AutoPopDelay = 5000;

@@ -114,6 +114,10 @@ namespace IXRANEX.GUI {
 
             arrRegion = objGraphics.MeasureCharacterRanges(text, font, rectF, objStringFormat);
             rectF = arrRegion[0].GetBounds(objGraphics);
+            arrRegion[0].Dispose();
+            objStringFormat.Dispose();
+            objGraphics.Dispose();
+            objBitmap.Dispose();
 
             // Adding 1 before truncating covers a partial pixel, for example Right 57.3 gives 58.
             return (int)(rectF.Right + 1.0f);
