@@ -82,6 +82,9 @@ namespace IXRANEX.Tests
                 point = list.PointToScreen(new Point(10, list.Items[1].Top + 5));
                 list.Drag(new DragEventArgs(new DataObject(buttons[0]), 1, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.Equal(new[] { "b3", "b0", "b2", "b1" }, list.Items.Select(b => b.Text));
+                // A button of another list is not moved in.
+                list.Drag(new DragEventArgs(new DataObject(new Button()), 1, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.Equal(4, list.Items.Count);
 
                 // As from a Remove button outside the list, which takes the focus.
                 var remove = new Button();
@@ -91,6 +94,19 @@ namespace IXRANEX.Tests
                 list.RemoveSelectedItems();
                 Assert.Equal(new[] { "b3", "b0", "b2" }, list.Items.Select(b => b.Text));
                 Assert.Equal(5, list.Items[0].Top);
+
+                // Inserting moves the later items down; replacing and clearing swap the controls.
+                var inserted = new Button { Height = 30, Margin = new Padding(0, 5, 0, 5) };
+                list.Items.Insert(1, inserted);
+                Assert.Equal(new[] { 5, 45, 85, 125 }, list.Items.Select(b => b.Top));
+                Assert.Equal(3, list.Items[3].TabIndex);
+                var replacement = new Button { Height = 30, Margin = new Padding(0, 5, 0, 5) };
+                list.Items[1] = replacement;
+                Assert.Same(list, replacement.Parent);
+                Assert.Null(inserted.Parent);
+                Assert.Equal(45, replacement.Top);
+                list.Items.Clear();
+                Assert.Equal(0, list.Controls.Count);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -59,6 +60,7 @@ namespace IXRANEX.GUI
             // the surface and is not kept.
             Graphics g = this.CreateGraphics();
             g.Clear(this.BackColor);
+            g.Dispose();
         }
 
         void ControlList_DragEnter(object sender, DragEventArgs e)
@@ -111,8 +113,9 @@ namespace IXRANEX.GUI
                     var pt = new PointF(Margin.Left, y - thickness / 2);
 
                     // Marker is 2 pixels tall and centred on y.
-                    g.FillRectangle(Brushes.Black, new RectangleF(pt.X, pt.Y, Width - Margin.Vertical, thickness));
+                    g.FillRectangle(Brushes.Black, new RectangleF(pt.X, pt.Y, Width - Margin.Horizontal, thickness));
                 }
+                g.Dispose();
 
                 currentIndex = i;
             }
@@ -185,12 +188,14 @@ namespace IXRANEX.GUI
         {
             var g = this.CreateGraphics();
             g.Clear(this.BackColor);
+            g.Dispose();
 
             var droppedControl = (T)e.Data.GetData(typeof(T));
 
             Console.WriteLine(string.Format("Selected items: {0}: , DroppedItem selected: {1}", selectedControls.Count, selectedControls.Contains(droppedControl)));
 
-            if (e.Effect == DragDropEffects.Move)
+            // An item of another list is not moved here.
+            if (e.Effect == DragDropEffects.Move && Items.Contains(droppedControl))
             {
                 // Uses the slot recorded by the last DragOver, not the drop point.
                 if (currentIndex < Items.IndexOf(droppedControl))
@@ -234,15 +239,15 @@ namespace IXRANEX.GUI
                             }
                         }
 
-                        // Added to Controls before LocateItem, which places the item below the one
-                        // before it.
+                        // Added to Controls before LocateItems, which places each item below the
+                        // one before it, so an item inserted in the middle moves the later ones.
                         this.Controls.Add(control);
-                        LocateItem(control);
+                        LocateItems();
                     }
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
-                    foreach (T control in e.OldItems)
+                    foreach (T control in e.OldItems ?? Controls.OfType<T>().ToList())
                     {
                         // Handlers are unhooked before the control leaves, so a removed item
                         // cannot change the selection.
@@ -265,9 +270,10 @@ namespace IXRANEX.GUI
                     LocateItems();
                     break;
 
-                // Replace and Reset are ignored: no handlers are wired, no controls are added or
-                // removed, and nothing is laid out again.
+                // A replaced item is removed, and the new one added, as above.
                 case NotifyCollectionChangedAction.Replace:
+                    Items_CollectionChanged(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, e.OldItems));
+                    Items_CollectionChanged(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, e.NewItems));
                     break;
 
                 case NotifyCollectionChangedAction.Move:
@@ -275,8 +281,9 @@ namespace IXRANEX.GUI
                     Console.WriteLine("ItemsMoved");
                     break;
 
+                // Clear raises Reset, which names no old items: every child control was one.
                 case NotifyCollectionChangedAction.Reset:
-                    break;
+                    goto case NotifyCollectionChangedAction.Remove;
             }
         }
 
@@ -438,7 +445,7 @@ namespace IXRANEX.GUI
         {
             int index = Items.IndexOf(control);
 
-            int top = Padding.Top + Items[index].Margin.Top;
+            int top = (index > 0 ? 0 : Padding.Top) + Items[index].Margin.Top;
 
             if (index > 0)
             {
