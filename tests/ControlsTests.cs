@@ -129,9 +129,18 @@ namespace IXRANEX.Tests
                 var drive = computer.Nodes.Cast<TreeNode>().First(n => ((ShellItem)n.Tag).GetPath() == "/");
                 drive.Expand();
                 var tmp = drive.Nodes.Cast<TreeNode>().First(n => n.Text == "tmp");
+                // Expanded again, the tree's lookup finds the new nodes.
+                computer.Collapse();
+                computer.Expand();
+                drive = computer.Nodes.Cast<TreeNode>().First(n => ((ShellItem)n.Tag).GetPath() == "/");
+                Assert.Same(drive, Call(tree, tree.GetType(), "GetTreeNodeByShellItem", drive.Tag));
+                drive.Expand();
+                tmp = drive.Nodes.Cast<TreeNode>().First(n => n.Text == "tmp");
 
                 string selected = null;
                 view.SelectedFolderChanged += path => selected = path;
+                // A path SelectFolder can't walk (no drive letter here) leaves later selections reported.
+                Assert.ThrowsAny<Exception>(() => view.SelectFolder("/tmp"));
                 tree.SelectedNode = tmp;
                 Assert.Equal("/tmp", selected);
                 Assert.Equal("/tmp", view.SelectedPath);

@@ -28,7 +28,7 @@ namespace IXRANEX.GUI
         private string GetKey(ShellItem item)
         {
             // Key is path plus display name. Two items with the same pair share one entry, and the
-            // first node added wins.
+            // node added last, the one in the tree after an expand, wins.
             string key = item.Path + item.DisplayName;
             return key;
         }
@@ -43,8 +43,7 @@ namespace IXRANEX.GUI
             string key = GetKey(item);
             try
             {
-                if (!nodeTable.ContainsKey(key))
-                    nodeTable.Add(key, node);
+                nodeTable[key] = node;
             }
             catch (ArgumentException aex) 
             {
@@ -71,8 +70,9 @@ namespace IXRANEX.GUI
         /// <param name="item"></param>
         public void AddNetworkNode(ShellItem item)
         {
-            // Duplicates are not checked, so adding the same share twice lists it twice.
-            networkNodes.Add(item);         
+            // A share already listed is not added again.
+            if (!networkNodes.Exists(node => GetKey(node) == GetKey(item)))
+                networkNodes.Add(item);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace IXRANEX.GUI
         /// <param name="e"></param>
         private void addNetworkPathItem_Click(object sender, EventArgs e)
         {
-            TextInputDialog dialog = new TextInputDialog("Enter Network Path with prefix '\\\\'", "Network Path:", "");
+            using TextInputDialog dialog = new TextInputDialog("Enter Network Path with prefix '\\\\'", "Network Path:", "");
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.Cursor = Cursors.WaitCursor;
@@ -247,8 +247,8 @@ namespace IXRANEX.GUI
                 TreeNode curNode = menuItem.Tag as TreeNode;
                 ShellItem curShellItem = curNode.Tag as ShellItem;
 
-                // Items from GetSubFolders are added to networkNodes without checking for
-                // duplicates, so running discovery again adds the same hosts twice.
+                // Items from GetSubFolders are added to networkNodes, which skips the hosts that
+                // an earlier discovery added.
                 if (curShellItem.DisplayName == "Network")
                 {
                     foreach (ShellItem shellItem in curShellItem.GetSubFolders())

@@ -151,61 +151,65 @@ namespace IXRANEX.GUI
             // the end instead.
             this.allowSelectedFolderChangedEvent = true;
 
-            //need to determine if this is a local drive or a network drive
-
-            //local path is a letter followed by colon and then followed by backslash
-            //if first character is letter, then assume local
-            //if first characters of fullpath are backslashes then assume network path
-            ShellItem root = null;
-            string remainingPath = null;
-            // A leading letter is taken as a drive path such as "c:\..."; anything else is treated
-            // as a UNC path "\\server\...".
-            if (char.IsLetter(driveLetter))
+            try
             {
-                root = this.SelectAndExpandDriveRoot(driveLetter);
-                remainingPath = fullPath.Substring(3, fullPath.Length - 3);
-            }
-            else
-            {
-                // Splitting "\\server\share\dir" on '\' gives "", "", "server", "share", "dir", so
-                // index 2 is the server name.
-                string networkPath = fullPath.Split(new char[] { '\\' })[2];
-                root = this.SelectAndExpandNetworkRoot(networkPath);
+                //need to determine if this is a local drive or a network drive
 
-                // Skips the two leading backslashes, the server name and the backslash after it,
-                // e.g. "\\server\share\dir" starts at 2 + 6 + 1 = 9 and leaves "share\dir".
-                remainingPath = fullPath.Substring(2 + networkPath.Length + 1, fullPath.Length - (2 + networkPath.Length + 1));
-            }
-
-            if (root == null)
-                throw new ArgumentException(string.Format("Unable to find root in in path ({0})", path), "path");
-
-            // Trimming and dropping empty segments keeps a trailing or doubled backslash from
-            // producing an empty folder name.
-            folders = remainingPath.Split('\\').Select(X => X.Trim()).Where(X => X.Length != 0).ToArray();
-
-            currentFolder = root;
-
-            //for the folders in the path, expand each from the root to the desired
-            //folder node and select it
-            foreach (string folder in folders)
-            {
-                try
+                //local path is a letter followed by colon and then followed by backslash
+                //if first character is letter, then assume local
+                //if first characters of fullpath are backslashes then assume network path
+                ShellItem root = null;
+                string remainingPath = null;
+                // A leading letter is taken as a drive path such as "c:\..."; anything else is treated
+                // as a UNC path "\\server\...".
+                if (char.IsLetter(driveLetter))
                 {
-                    currentFolder = SelectAndExpandSubFolder(currentFolder, folder);
+                    root = this.SelectAndExpandDriveRoot(driveLetter);
+                    remainingPath = fullPath.Substring(3, fullPath.Length - 3);
                 }
-                catch (ArgumentException ax)
+                else
                 {
-                    throw new ArgumentException(string.Format("Failed expanding folder: {0}", path), ax);
+                    // Splitting "\\server\share\dir" on '\' gives "", "", "server", "share", "dir", so
+                    // index 2 is the server name.
+                    string networkPath = fullPath.Split(new char[] { '\\' })[2];
+                    root = this.SelectAndExpandNetworkRoot(networkPath);
+
+                    // Skips the two leading backslashes, the server name and the backslash after it,
+                    // e.g. "\\server\share\dir" starts at 2 + 6 + 1 = 9 and leaves "share\dir".
+                    remainingPath = fullPath.Substring(2 + networkPath.Length + 1, fullPath.Length - (2 + networkPath.Length + 1));
+                }
+
+                if (root == null)
+                    throw new ArgumentException(string.Format("Unable to find root in in path ({0})", path), "path");
+
+                // Trimming and dropping empty segments keeps a trailing or doubled backslash from
+                // producing an empty folder name.
+                folders = remainingPath.Split('\\').Select(X => X.Trim()).Where(X => X.Length != 0).ToArray();
+
+                currentFolder = root;
+
+                //for the folders in the path, expand each from the root to the desired
+                //folder node and select it
+                foreach (string folder in folders)
+                {
+                    try
+                    {
+                        currentFolder = SelectAndExpandSubFolder(currentFolder, folder);
+                    }
+                    catch (ArgumentException ax)
+                    {
+                        throw new ArgumentException(string.Format("Failed expanding folder: {0}", path), ax);
+                    }
                 }
             }
-
-            this.allowSelectedFolderChangedEvent = false;
+            finally
+            {
+                this.allowSelectedFolderChangedEvent = false;
+                treeWnd.ResumeLayout();
+            }
 
             // The event receives the lowercased full path, not the path as passed in.
             this.OnSelectedFolderChanged(fullPath);
-
-            treeWnd.ResumeLayout();
         }
 
         private ShellItem SelectAndExpandSubFolder(ShellItem parent, string folderName)
@@ -229,8 +233,7 @@ namespace IXRANEX.GUI
                 }
             }
 
-            // Returns null when no subfolder has that name.
-            return null;
+            throw new ArgumentException("Could not find specified folder: [" + folderName + "]");
         }
 
         private ShellItem SelectAndExpandDriveRoot(char driveLetter)
