@@ -216,6 +216,19 @@ namespace IXRANEX.Tests
             Assert.Equal(new Rectangle(5, 5, 100, 50), cells[0]);
             Assert.Equal(new Rectangle(215, 5, 100, 50), cells[2]);
             Assert.Equal(new Rectangle(5, 60, 100, 50), cells[3]);
+            // Scrolled down, a resize keeps the children where the scroll put them.
+            using (var form = new Form())
+            {
+                for (int i = 0; i < 8; i++)
+                    grid.Controls.Add(new Panel());
+                form.Controls.Add(grid);
+                form.Show();
+                grid.AutoScroll = true;
+                grid.ClientSize = new Size(320, 100);
+                grid.AutoScrollPosition = new Point(0, 30);
+                grid.ClientSize = new Size(321, 100);
+                Assert.Equal(-25, grid.Controls[0].Top);
+            }
         }
 
         [Fact]
@@ -313,7 +326,7 @@ namespace IXRANEX.Tests
         {
             var none = Filter("None", OpticalFilterType.None);
             var band = Filter("BP 550", OpticalFilterType.BandPass, 500, 600);
-            var library = new List<OpticalFilter> { band, none };
+            var library = new List<OpticalFilter> { band, none, null };
             var positions = new List<OpticalFilter> { none, none, null };
             using (var form = new OpticalFilterConfigurationForm(library, positions))
             {
@@ -343,8 +356,12 @@ namespace IXRANEX.Tests
                 Find<Button>(form, "buttonFilterSet").PerformClick();
                 Assert.Equal(id, positions[2].GuidID);
                 Assert.Equal(0, positions[2].PassBandMax);
-                Assert.Equal(3, library.Count);
+                Assert.Equal(4, library.Count);
                 Assert.Equal(3, libraryBox.Items.Count);
+                // Without the NoFilter type, a band pass filter keeps its type.
+                var info = new OpticalFilterInfoControl();
+                info.Initialize(band, false, false);
+                Assert.Equal(OpticalFilterType.BandPass, info.Filter.Type);
                 form.Close();
             }
         }

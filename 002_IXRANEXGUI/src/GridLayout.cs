@@ -65,14 +65,14 @@ namespace IXRANEX.GUI
 			int height = (int)(width / aspect);
 			Size controlSize = new Size(width, height);
 			int col = 0;
-			// Subtracting the scroll offset keeps children in place when the panel is scrolled,
-			// since Left and Top are relative to the visible area.
+			// Adding the scroll position, which is negative once scrolled, keeps children in place
+			// when the panel is scrolled, since Left and Top are relative to the visible area.
 			Point scroll = AutoScrollPosition;
 			foreach (Control item in this.Controls)
 			{
 				item.Size = controlSize;
-				item.Left = (col % columns) * (controlSize.Width + space) + space - scroll.X;
-				item.Top = (col / columns) * (controlSize.Height + space) + space - scroll.Y;
+				item.Left = (col % columns) * (controlSize.Width + space) + space + scroll.X;
+				item.Top = (col / columns) * (controlSize.Height + space) + space + scroll.Y;
 				col++;
 			}
 			ResumeLayout();

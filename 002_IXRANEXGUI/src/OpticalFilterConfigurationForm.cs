@@ -175,7 +175,7 @@ namespace IXRANEX.GUI
                 {
                     // Uniqueness is checked only against the library. The filter positions are not
                     // consulted.
-                    if (newFilter.GuidID.Equals(oldFilter.GuidID))
+                    if (oldFilter != null && newFilter.GuidID.Equals(oldFilter.GuidID))
                     {
                         MessageBox.Show(
                             "Unable to set filter.\n" +
@@ -200,7 +200,7 @@ namespace IXRANEX.GUI
                 {
                     // string.Equals is ordinal and case-sensitive, so names differing only in case
                     // are both accepted.
-                    if (newFilter.ProductName.Equals(oldFilter.ProductName))
+                    if (oldFilter != null && newFilter.ProductName.Equals(oldFilter.ProductName))
                     {
                         MessageBox.Show(
                             "Unable to set filter.\n" +

@@ -61,8 +61,9 @@ namespace IXRANEX.GUI
                 this.labelInfoFilterTypeValue.Dock = DockStyle.None;
                 this.comboBoxInfoFilterType.Dock = DockStyle.Fill;
             }
-            // LowPass is selected after the removal so SelectedItem never stays null, because the
-            // Filter getter and the change handler unbox it to OpticalFilterType.
+            // When NoFilter was selected, LowPass is selected after the removal so SelectedItem never
+            // stays null, because the Filter getter and the change handler unbox it to
+            // OpticalFilterType. A shown filter of another type keeps its type.
             if (!showFilterTypeNoFilter)
             {
                 foreach (Object obj in comboBoxInfoFilterType.Items)
@@ -71,7 +72,8 @@ namespace IXRANEX.GUI
                     if (type == OpticalFilterType.NoFilter)
                     {
                         comboBoxInfoFilterType.Items.Remove(obj);
-                        comboBoxInfoFilterType.SelectedItem = OpticalFilterType.LowPass;
+                        if (filter == null || filter.Type == OpticalFilterType.NoFilter)
+                            comboBoxInfoFilterType.SelectedItem = OpticalFilterType.LowPass;
                         // Returning straight after Remove keeps the foreach from advancing over a
                         // collection that has just changed. A second call finds no NoFilter and
                         // changes nothing.
