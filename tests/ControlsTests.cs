@@ -563,6 +563,14 @@ namespace IXRANEX.Tests
             SplashScreenForm.CloseSplash(0.1);
             Pump(5000, () => form.IsDisposed || !form.Visible);
             Assert.True(form.IsDisposed || !form.Visible);
+
+            // Closed before its form is made, the next splash fades out at once.
+            var splashForm = typeof(SplashScreenForm).GetField("splashForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            splashForm.SetValue(null, null);
+            SplashScreenForm.ShowSplash(0.1);
+            SplashScreenForm.CloseSplash(0.1);
+            Pump(5000, () => splashForm.GetValue(null) is Form f && f.IsDisposed);
+            Assert.True(((Form)splashForm.GetValue(null)).IsDisposed);
         }
 
         [Theory]

@@ -46,8 +46,10 @@ namespace IXRANEX.GUI
             Opacity = 0;
 
             // Picks up the fade-in step that ShowSplash stored in stepSize before starting the
-            // thread; a positive value selects the fade-in branch.
-            opacityIncrement = stepSize;
+            // thread; a positive value selects the fade-in branch. A CloseSplash that came first
+            // cleared thread, and its fade-out step stays.
+            if (thread != null)
+                opacityIncrement = stepSize;
 
             timer.Enabled = true;
         }
