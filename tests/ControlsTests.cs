@@ -596,6 +596,7 @@ namespace IXRANEX.Tests
             open.Click += (s, e) => clicks++;
             var picture = All(open).OfType<PictureBox>().Single();
             var up = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
+            open.Enabled = true;
             Call(picture, typeof(Control), "OnMouseUp", up);
             Assert.Equal(1, clicks);
             open.Enabled = false;

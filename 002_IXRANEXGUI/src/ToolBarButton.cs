@@ -44,9 +44,8 @@ namespace IXRANEX.GUI
 
       this.enabledImage = image;
 
-      // The image must be a Bitmap: any other Image type gives null here, and the disabled image
-      // cannot be built from it.
-      this.disabledImage = ToolBarButton.MakeDisabledImage(this.enabledImage as System.Drawing.Bitmap);
+      // Any other Image type, such as a metafile, is first drawn into a Bitmap.
+      this.disabledImage = ToolBarButton.MakeDisabledImage(this.enabledImage as System.Drawing.Bitmap ?? new Bitmap(this.enabledImage));
 
       this.colorBase = SystemColors.Control;
       this.colorHover = Color.FromArgb(193, 210, 238);
@@ -140,7 +139,8 @@ namespace IXRANEX.GUI
     {
       if (mouseOver)
       {
-        e.Graphics.DrawRectangle(new Pen(colorBorder), new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+        using Pen pen = new Pen(colorBorder);
+        e.Graphics.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
       }
       base.OnPaint(e);
     }
@@ -165,7 +165,8 @@ namespace IXRANEX.GUI
       set
       {
         // The text is set on all three child controls because they cover the button surface and
-        // receive the hover.
+        // receive the hover. The old tooltip is disposed, which takes its text off them.
+        this.toolTip?.Dispose();
         this.toolTip = new ToolTip();
         this.toolTip.ShowAlways = true;
         this.toolTipText = value;
@@ -186,7 +187,9 @@ namespace IXRANEX.GUI
       }
       set
       {
-
+        // Setting the current state again attaches no second set of handlers.
+        if (value == this.enabled)
+          return;
         this.enabled = value;
         if (value)
         {

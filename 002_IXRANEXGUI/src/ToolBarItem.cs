@@ -42,16 +42,17 @@ namespace IXRANEX.GUI
       // Anywhere else tb is null.
       ToolBar tb = Parent.Parent as ToolBar;
 
+      using Pen pen = new Pen(color);
       switch (tb.Direction)
       {
         case ToolBarDirection.Horizontal:
           // The line runs along the left edge, because the toolbar makes horizontal separators one
           // pixel wide.
-          e.Graphics.DrawLine(new Pen(color), 0, 0, 0, Height);
+          e.Graphics.DrawLine(pen, 0, 0, 0, Height);
           break;
 
         case ToolBarDirection.Vertical:
-          e.Graphics.DrawLine(new Pen(color), 0, 0, Width, 0);
+          e.Graphics.DrawLine(pen, 0, 0, Width, 0);
           break;
       }
       base.OnPaint(e);
