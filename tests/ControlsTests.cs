@@ -33,8 +33,6 @@ namespace IXRANEX.Tests
                     Console.Write("world!");
                     Pump(2000, () => viewer.Text.EndsWith("world!"));
                     Assert.Equal("elloworld!", viewer.Text);
-                    // The viewer never stops its own timer, which takes the console over again.
-                    Field<System.Timers.Timer>(viewer, "timer").Stop();
                 }
             }
             finally

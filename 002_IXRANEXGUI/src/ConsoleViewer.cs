@@ -23,11 +23,13 @@ namespace IXRANEX.GUI
 			
 			System.Diagnostics.Process cmdprocess = System.Diagnostics.Process.GetCurrentProcess();
 			cmdprocess.StartInfo.RedirectStandardOutput = true;
+			consoleOut = Console.Out;
 			Console.SetOut(sw);
 
-			// Elapsed runs on a thread-pool thread, so appending goes through Invoke onto the UI
-			// thread.
+			// Elapsed is raised on the UI thread, one tick after the other, so no two reads swap
+			// the streams at once.
 			timer = new System.Timers.Timer();
+			timer.SynchronizingObject = this;
 			timer.Interval = updateInterval;
 			timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
 		}
@@ -129,6 +131,19 @@ namespace IXRANEX.GUI
 			AppendText(text);
 		}
 
+		/// <summary>
+		/// Stops the reads and gives the console back the output it had before.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				timer.Dispose();
+				Console.SetOut(consoleOut);
+			}
+			base.Dispose(disposing);
+		}
+
 		protected override void OnCreateControl()
 		{
 			base.OnCreateControl();
@@ -136,6 +151,8 @@ namespace IXRANEX.GUI
 			UpdateTextFromBuffer();
 			timer.Start();
 		}
+
+		System.IO.TextWriter consoleOut;
 
 		System.IO.StreamWriter sw;
 		System.IO.MemoryStream ms;

@@ -170,10 +170,12 @@ namespace IXRANEX.GUI
 
         private void trackBar_Scroll(object sender, EventArgs e)
         {
-            // Setting the property moves the number box to the slider's position.
+            // Setting the property moves the number box to the slider's position; a box that
+            // moves raises ValueChanged itself.
+            int boxValue = decimal.ToInt32(this.numericUpDown.Value);
             this.Value = this.trackBar.Value;
 
-            if (this.ValueChanged != null)
+            if (this.ValueChanged != null && boxValue == this.Value)
                 this.ValueChanged(this, new EventArgs<int>(this.Value));
         }
 
