@@ -244,6 +244,8 @@ namespace IXRANEX.GUI
             {
               this.statusLabel.Text = control.Title + " " + (control.Cancel ? "canceled" : "finished");
             }
+            control.UpdateMessageRequested -= new System.EventHandler(progressControl_UpdateMessageRequested);
+            control.Dispose();
             this.ResumeLayout();
             break;
 
