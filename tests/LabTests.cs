@@ -95,7 +95,16 @@ namespace IXRANEX.Tests
                 Assert.Equal(typeof(TestViewTransform), loaded.ImageView.DefaultViewTransformFloat.Type);
                 Assert.Equal(typeof(RGBCommonScaleViewTransform), loaded.ImageView.DefaultViewTransformByteRGB.Type);
                 Assert.Empty(Directory.GetFiles(temp, "valid.config.Invalid_*"));
-                Release(created, fromEmpty, fromCorrupt, loaded);
+                // A file that can only be read, here one another reader shares no writing of, loads.
+                LabConfiguration readOnly;
+                using (File.Open(valid, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    readOnly = LabConfiguration.LoadOrCreateNewWithErrorBackup(valid);
+                Assert.True(readOnly.DebugMode);
+                // The finalizer saves; where neither save can be written it throws nothing, as an
+                // exception on the finalizer thread ends the process.
+                readOnly.Filename = Path.Combine(temp, "gone", "lab.config");
+                typeof(LabConfiguration).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(readOnly, null);
+                Release(created, fromEmpty, fromCorrupt, loaded, readOnly);
             }
         }
 

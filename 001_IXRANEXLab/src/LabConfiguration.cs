@@ -181,17 +181,23 @@ namespace IXRANEX.Lab
 
         /// <summary>
         /// The finalizer saves the settings automatically. It does nothing while Filename is null
-        /// or empty. If the save throws IOException, it writes a side copy named like
-        /// "settings.xml.SaveIssue_2020_Mar_05_143000".
+        /// or empty. If the save throws IOException or is denied, it writes a side copy named like
+        /// "settings.xml.SaveIssue_2020_Mar_05_143000"; if that fails too, the settings are lost.
         /// </summary>
         ~LabConfiguration()
         {
             try
             {
                 Save();
-            } catch (IOException)
+            } catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                Save(Filename + ".SaveIssue_" + DateTime.Now.ToString("yyyy_MMM_dd_HHmmss"));
+                try
+                {
+                    Save(Filename + ".SaveIssue_" + DateTime.Now.ToString("yyyy_MMM_dd_HHmmss"));
+                } catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    // Nothing is left to try, and an exception here would end the process.
+                }
             }
         }
 
@@ -241,7 +247,7 @@ namespace IXRANEX.Lab
         public static LabConfiguration Load(string filename)
         {
             var xmlSerializer = new XmlSerializer(typeof(LabConfiguration));
-            using (var fs = new FileStream(filename, FileMode.Open))
+            using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 // DTDs are prohibited and the resolver is null, so loading settings never fetches
                 // external entities.
