@@ -438,13 +438,14 @@ namespace IXRANEX.Tests
             table.Columns.Add("Mean", typeof(float));
             table.Rows.Add("a", 1, 1.5f);
             table.Rows.Add("b", 2, float.NaN);
+            table.Rows.Add("c", DBNull.Value, 2f);
             var file = Path.Combine(temp, "res[1]?.xlsx");
             XLSX_Helper.SaveToXLSX(file, table);
             string sheet;
             var cells = Cells(file, out sheet);
             Assert.Equal("res_1__", sheet);
-            Assert.Equal(new[] { "A2", "B2", "C2", "A3", "B3", "C3" }, cells.Skip(3).Select(c => c.Item1));
-            Assert.Equal(new[] { "Name", "Count", "Mean", "a", "1", "1.5", "b", "2", "#N/A" }, cells.Select(c => c.Item3));
+            Assert.Equal(new[] { "A2", "B2", "C2", "A3", "B3", "C3", "A4", "B4", "C4" }, cells.Skip(3).Select(c => c.Item1));
+            Assert.Equal(new[] { "Name", "Count", "Mean", "a", "1", "1.5", "b", "2", "#N/A", "c", "", "2" }, cells.Select(c => c.Item3));
             Assert.Equal(CellValues.SharedString, cells[0].Item2);
             Assert.Equal(CellValues.InlineString, cells[3].Item2);
             Assert.Equal(CellValues.Number, cells[4].Item2);

@@ -55,6 +55,8 @@ namespace IXRANEX.Lab
                     //worksheetname cannot start or end with an apostrophé
                     if (sheetname[0] == '\'')
                         sheetname = sheetname.Substring(1, sheetname.Length - 1);
+                    if (sheetname.Length > 0 && sheetname[sheetname.Length - 1] == '\'')
+                        sheetname = sheetname.Substring(0, sheetname.Length - 1);
 
                     // SheetId 1 and the relationship id tie this single sheet to its worksheet
                     // part; the name must already be a valid sheet name.
@@ -94,7 +96,7 @@ namespace IXRANEX.Lab
                     foreach (DataColumn col in dataTable.Columns)
                         coltypes.Add(col.DataType);
                     // Column types come from the table schema rather than each value, so DBNull in
-                    // an Int32 column reaches a cast in CreateCell.
+                    // an Int32 column reaches CreateCell, which writes it as empty text.
                     Type[] columnTypes = coltypes.ToArray();
 
                     /*Excel datarows*/
@@ -305,11 +307,12 @@ namespace IXRANEX.Lab
         private static Cell CreateCell(UInt32 excelRowIndex, UInt32 columnIndex, object val, Type valType, SharedStringTablePart shareStringPart)
         {
             Cell cell = new Cell();
-            if (valType == Type.GetType("System.Int32"))
+            // DBNull in an Int32 or UInt32 column can't be unboxed, and is written as text below.
+            if (valType == Type.GetType("System.Int32") && !val.Equals(DBNull.Value))
             {
                 cell = new NumberCell((int)val, GetCellReference(excelRowIndex, columnIndex));
             }
-            else if (valType == Type.GetType("System.UInt32"))
+            else if (valType == Type.GetType("System.UInt32") && !val.Equals(DBNull.Value))
             {
                 cell = new NumberCell((UInt32)val, GetCellReference(excelRowIndex, columnIndex));
             }
@@ -445,9 +448,8 @@ namespace IXRANEX.Lab
             DataType = CellValues.Date;
             StyleIndex = 1U;
             CellReference = cellReference;
-            // ToOADate gives days since the OLE automation epoch; ToString uses the current
-            // culture, so the separator can differ.
-            CellValue = new CellValue(dateTime.ToOADate().ToString());
+            // A date cell holds its value as ISO 8601 text, the same in every culture.
+            CellValue = new CellValue(dateTime.ToString("s", System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 
