@@ -179,6 +179,7 @@ namespace IXRANEX.Lab
                 else
                 { 
                    UpdateInitializationProgress($"failed to receive instrument config file from the instrument web service."); 
+                   imageDevice = LoadDeviceConfigurationFileFromDisk<T>(deviceTitle, out configLoadedOK);
                 }
             }
             else

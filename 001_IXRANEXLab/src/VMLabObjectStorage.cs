@@ -107,12 +107,14 @@ namespace IXRANEX.Lab
             {
                 // .Result blocks the calling thread, and it does so while the setter holds the
                 // lock, until the service answers.
-                _cloudObjectManager = InstrumentWebServiceManager.GetInstrumentObjectManager(_settings, _sn, _token).Result;
+                var cloudObjectManager = InstrumentWebServiceManager.GetInstrumentObjectManager(_settings, _sn, _token).Result;
 
                 // A null manager means the service gave no implementation for these settings, so
-                // every later call reports NotConnected.
-                if (_cloudObjectManager != null)
+                // every later call reports NotConnected. The field keeps the last manager, so a
+                // call that saw Connected before this never finds it null.
+                if (cloudObjectManager != null)
                 {
+                    _cloudObjectManager = cloudObjectManager;
                     _connected = true;
                     return;
                 }
