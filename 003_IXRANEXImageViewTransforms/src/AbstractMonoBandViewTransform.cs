@@ -41,6 +41,7 @@ namespace IXRANEX.Image.ViewTransforms
                         IppData.Copy(image, monoImage);
                         break;
                     default:
+                        monoImage.Free();
                         throw new NotImplementedException();
                 }
                 return ConvertAndFree(monoImage);
@@ -48,7 +49,15 @@ namespace IXRANEX.Image.ViewTransforms
             else
             {
                 var rgbImage = image.CreateEqual(ImageDataFormat.Byte3x8u, 1, false);
-                MapAndScaleImage(image, band, rgbImage, band, RgbMap, settings);
+                try
+                {
+                    MapAndScaleImage(image, band, rgbImage, band, RgbMap, settings);
+                }
+                catch
+                {
+                    rgbImage.Free();
+                    throw;
+                }
                 return ConvertAndFree(rgbImage);
             }
         }
@@ -163,13 +172,19 @@ namespace IXRANEX.Image.ViewTransforms
                     {
                         // Integer bands are converted to a one-band float image, with the band
                         // info copied over, and then scaled by the float path. The temporary image
-                        // is freed afterwards.
+                        // is freed afterwards, also when that throws.
                         var tempInputImage32 = inputImage.CreateEqual(ImageDataFormat.Float1x32f, 1, false);
-                        IppData.ByteToFloat(inputImage, inputImageBand, tempInputImage32, 0);
-                        inputImage.CopyImageInfoWithoutBandInfo(tempInputImage32);
-                        inputImage.CopyBandInfo(inputImageBand, tempInputImage32, 0);
-                        MapAndScaleImage(tempInputImage32, 0, outputRgbImage, rgbImageBand, map, scaleSettings, scaleUsingForegroundOnly);
-                        tempInputImage32.Free();
+                        try
+                        {
+                            IppData.ByteToFloat(inputImage, inputImageBand, tempInputImage32, 0);
+                            inputImage.CopyImageInfoWithoutBandInfo(tempInputImage32);
+                            inputImage.CopyBandInfo(inputImageBand, tempInputImage32, 0);
+                            MapAndScaleImage(tempInputImage32, 0, outputRgbImage, rgbImageBand, map, scaleSettings, scaleUsingForegroundOnly);
+                        }
+                        finally
+                        {
+                            tempInputImage32.Free();
+                        }
                     }
                     break;
 
@@ -177,11 +192,17 @@ namespace IXRANEX.Image.ViewTransforms
                     {
                         var tempInputImage32 = inputImage.CreateEqual(ImageDataFormat.Float1x32f, 1, false);
 
-                        IppData.Int16ToFloat(inputImage, inputImageBand, tempInputImage32, 0);
-                        inputImage.CopyImageInfoWithoutBandInfo(tempInputImage32);
-                        inputImage.CopyBandInfo(inputImageBand, tempInputImage32, 0);
-                        MapAndScaleImage(tempInputImage32, 0, outputRgbImage, rgbImageBand, map, scaleSettings, scaleUsingForegroundOnly);
-                        tempInputImage32.Free();
+                        try
+                        {
+                            IppData.Int16ToFloat(inputImage, inputImageBand, tempInputImage32, 0);
+                            inputImage.CopyImageInfoWithoutBandInfo(tempInputImage32);
+                            inputImage.CopyBandInfo(inputImageBand, tempInputImage32, 0);
+                            MapAndScaleImage(tempInputImage32, 0, outputRgbImage, rgbImageBand, map, scaleSettings, scaleUsingForegroundOnly);
+                        }
+                        finally
+                        {
+                            tempInputImage32.Free();
+                        }
                     }
                     break;
 

@@ -37,11 +37,11 @@ namespace IXRANEX.Image.ViewTransforms.MultiBand
                 max = Math.Max(max, maxbuf);       
             }
             // Example: min 10 and max 265 give range 255, so the scale is 1 and a value of 10 maps
-            // to 0. When all values are equal the range is zero and the scale becomes infinity.
+            // to 0. When all values are equal the range is zero, and the scale 0 maps them to 0.
             var range = max - min;
             for (int i = 0; i < 3; i++)
             {
-                scale[i] = 255.0f / (float)range; 
+                scale[i] = range > 0 ? 255.0f / (float)range : 0;
                 offset[i] = (float)min;
             }
         }

@@ -33,7 +33,7 @@ namespace IXRANEX.Image.ViewTransforms.MultiBand
                 double max;
                 IppStatistics.MinMax(image, i, out min, out max);
                 double range = max - min;
-                scaleL[i] = 255.0f / (float)range;
+                scaleL[i] = range > 0 ? 255.0f / (float)range : 0;
                 offsetL[i] = (float)min;
             });
 

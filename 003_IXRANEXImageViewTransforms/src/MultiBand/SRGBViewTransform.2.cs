@@ -49,6 +49,7 @@ namespace IXRANEX.Image.ViewTransforms.MultiBand
             // A new converter is built only when the illumination differs from the last one used.
             if (_naturalColorConverter == null || _lastUsedNaturalColorConverterType != spectra)
             {
+                _naturalColorConverter?.Dispose();
                 _naturalColorConverter = new NaturalColorConversion.NaturalColorConversion(spectra, ConversionType.Auto);
                 _lastUsedNaturalColorConverterType = spectra;
             }
