@@ -58,9 +58,10 @@ namespace IXRANEX.GUI
 
             if (m_PanelList != null)
             {
-                if (m_PanelList.AllowedPanels.Length > 0)
+                PanelBase[] allowed = m_PanelList.AllowedPanels;
+                if (allowed.Length > 0)
                 {
-                    m_PanelList.SelectPanel(m_PanelList.AllowedPanels[0]);
+                    m_PanelList.SelectPanel(allowed[0]);
                 }
                 m_PanelList.ListChanged += new EventHandler(m_PanelList_ListChanged);
             }
