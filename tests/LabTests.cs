@@ -95,7 +95,7 @@ namespace IXRANEX.Tests
                 Assert.Equal(typeof(TestViewTransform), loaded.ImageView.DefaultViewTransformFloat.Type);
                 Assert.Equal(typeof(RGBCommonScaleViewTransform), loaded.ImageView.DefaultViewTransformByteRGB.Type);
                 Assert.Empty(Directory.GetFiles(temp, "valid.config.Invalid_*"));
-                // A file that can only be read, here one another reader shares no writing of, loads.
+                // A file that can't be opened for writing (here another reader shares only reading) loads.
                 LabConfiguration readOnly;
                 using (File.Open(valid, FileMode.Open, FileAccess.Read, FileShare.Read))
                     readOnly = LabConfiguration.LoadOrCreateNewWithErrorBackup(valid);
