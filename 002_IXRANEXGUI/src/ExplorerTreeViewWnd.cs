@@ -71,7 +71,8 @@ namespace IXRANEX.GUI
         public void AddNetworkNode(ShellItem item)
         {
             // A share already listed is not added again.
-            if (!networkNodes.Exists(node => GetKey(node) == GetKey(item)))
+            string key = GetKey(item);
+            if (!networkNodes.Exists(node => GetKey(node) == key))
                 networkNodes.Add(item);
         }
 
