@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using IXRANEX.Dialogs.Wpf;
+using Ookii.Dialogs.Wpf;
 
 namespace IXRANEX.GUI
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Runtime.Versioning;
-using IXRANEX.Dialogs.Wpf;
+using Ookii.Dialogs.Wpf;
 
 namespace IXRANEX.GUI
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using IXRANEX.Dialogs.Wpf;
+using Ookii.Dialogs.Wpf;
 
 namespace IXRANEX.Lab
 {

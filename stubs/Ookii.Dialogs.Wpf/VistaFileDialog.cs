@@ -1,6 +1,8 @@
+// Stand-in for Ookii.Dialogs.Wpf, the outside library of file and folder dialogs, which the
+// package registry here does not serve: what its open and save dialogs share.
 using System.Windows.Forms;
 
-namespace IXRANEX.Dialogs.Wpf
+namespace Ookii.Dialogs.Wpf
 {
     /// <summary>
     /// What the open and save dialogs share: the Windows Forms dialog they show.

@@ -1,6 +1,8 @@
+// Stand-in for Ookii.Dialogs.Wpf, the outside library of file and folder dialogs: its folder
+// browser.
 using System.Windows.Forms;
 
-namespace IXRANEX.Dialogs.Wpf
+namespace Ookii.Dialogs.Wpf
 {
     /// <summary>
     /// Folder browser over the Windows Forms dialog; ShowDialog is true when the user confirms.

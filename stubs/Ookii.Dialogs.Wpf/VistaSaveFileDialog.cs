@@ -1,6 +1,7 @@
+// Stand-in for Ookii.Dialogs.Wpf, the outside library of file and folder dialogs: its save dialog.
 using System.Windows.Forms;
 
-namespace IXRANEX.Dialogs.Wpf
+namespace Ookii.Dialogs.Wpf
 {
     public class VistaSaveFileDialog : VistaFileDialog
     {
