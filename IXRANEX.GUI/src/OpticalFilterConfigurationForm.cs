@@ -47,7 +47,7 @@ namespace IXRANEX.GUI
             this.filterList = filterList;
 
             // update filter library
-            OpticalFilter firstNoneTypeFilter = null;
+            OpticalFilter lastNoneTypeFilter = null;
             foreach (OpticalFilter filter in filterLibrary)
             {
                 // Null entries are left out of the combo box but stay in filterLibrary.
@@ -56,16 +56,16 @@ namespace IXRANEX.GUI
                     comboBoxFilterLibrary.Items.Add(filter);
                     if (filter.Type == OpticalFilterType.None)
                     {
-                        firstNoneTypeFilter = filter;
+                        lastNoneTypeFilter = filter;
                     }
                 }
             }
             // Setting SelectedItem raises comboBoxFilterLibrary_SelectedIndexChanged, which fills
             // the library info control. When several filters have type None, the last one in the
             // loop is selected.
-            if (firstNoneTypeFilter != null)
+            if (lastNoneTypeFilter != null)
             {
-                comboBoxFilterLibrary.SelectedItem = firstNoneTypeFilter;
+                comboBoxFilterLibrary.SelectedItem = lastNoneTypeFilter;
             }
             else if (filterLibrary.Count > 0)
             {

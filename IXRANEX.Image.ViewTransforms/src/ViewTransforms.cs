@@ -25,7 +25,7 @@ namespace IXRANEX.Image.ViewTransforms
             MultiBand.PseudoRGBViewTransform pseudoRgb = new MultiBand.PseudoRGBViewTransform();
             MultiBand.RGBCommonScaleViewTransform rgbCommon = new MultiBand.RGBCommonScaleViewTransform();
             MultiBand.RGBNoScaleViewTransform rgbNoScale = new MultiBand.RGBNoScaleViewTransform();
-            MultiBand.RGBIndividualScaleViewTransform rgbFullScale = new MultiBand.RGBIndividualScaleViewTransform();
+            MultiBand.RGBIndividualScaleViewTransform rgbIndividualScale = new MultiBand.RGBIndividualScaleViewTransform();
 
             // Each multi-band view is added only when its own IsValidFor accepts the image, so a
             // single-band image gets none of them.
@@ -45,9 +45,9 @@ namespace IXRANEX.Image.ViewTransforms
             {
                 returnList.Add(rgbNoScale);
             }
-            if (rgbFullScale.IsValidFor(image))
+            if (rgbIndividualScale.IsValidFor(image))
             {
-                returnList.Add(rgbFullScale);
+                returnList.Add(rgbIndividualScale);
             }
 
             // Will work with all images single and multi band

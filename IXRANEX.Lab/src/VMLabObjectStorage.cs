@@ -196,10 +196,10 @@ namespace IXRANEX.Lab
             {
                 // The whole stream is read from position 0, whatever position it was left at, and
                 // decoded as UTF-8.
-                var sr = new byte[SavedStream.Length];
+                var bytes = new byte[SavedStream.Length];
                 SavedStream.Seek(0, SeekOrigin.Begin);
-                SavedStream.Read(sr, 0, sr.Length);
-                return Encoding.UTF8.GetString(sr);
+                SavedStream.Read(bytes, 0, bytes.Length);
+                return Encoding.UTF8.GetString(bytes);
             }
             //File did not exist.
             return null;
