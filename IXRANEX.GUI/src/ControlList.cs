@@ -155,10 +155,9 @@ namespace IXRANEX.GUI
         {
             int targetIndex = -1;
 
-            var controlAt = this.GetChildAtPoint(pt);
-            var targetControl = controlAt as T;
+            var targetControl = this.GetChildAtPoint(pt) as T;
 
-            if (targetControl is T)
+            if (targetControl != null)
             {
                 // Ranges from 0 to 1 across the child's height. Rounding gives 0 for the upper
                 // half and 1 for the lower half, so Height 20 and an offset of 12 give the slot

@@ -32,7 +32,7 @@ namespace IXRANEX.GUI {
 
         public override bool SelectPanel(PanelBase panel) {
             // A panel without a button here gives null, and setting Checked then throws.
-            RadioButton button = (RadioButton)buttons[(object)panel];
+            RadioButton button = (RadioButton)buttons[panel];
             button.Checked = true;
             return base.SelectPanel(panel);
         }
@@ -108,11 +108,10 @@ namespace IXRANEX.GUI {
             System.Drawing.StringFormat objStringFormat = new System.Drawing.StringFormat();
             System.Drawing.RectangleF rectF = new System.Drawing.RectangleF(0, 0, 1000, 1000);
             System.Drawing.CharacterRange[] arrRange = { new System.Drawing.CharacterRange(0, text.Length) };
-            System.Drawing.Region[] arrRegion = new System.Drawing.Region[1];
 
             objStringFormat.SetMeasurableCharacterRanges(arrRange);
 
-            arrRegion = objGraphics.MeasureCharacterRanges(text, font, rectF, objStringFormat);
+            System.Drawing.Region[] arrRegion = objGraphics.MeasureCharacterRanges(text, font, rectF, objStringFormat);
             rectF = arrRegion[0].GetBounds(objGraphics);
             arrRegion[0].Dispose();
             objStringFormat.Dispose();
@@ -154,7 +153,7 @@ namespace IXRANEX.GUI {
         private void Button_Click(object sender, EventArgs e) {
             var checkedbutton = (RadioButton)sender;
             foreach (PanelBase panel in m_PanelList.Panels) {
-                RadioButton button = (RadioButton)buttons[(object)panel];
+                RadioButton button = (RadioButton)buttons[panel];
                 if (button != checkedbutton) {
                     button.Checked = false;
                 }

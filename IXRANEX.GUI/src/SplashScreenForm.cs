@@ -129,7 +129,7 @@ namespace IXRANEX.GUI
         {
             // Each tick adds this much; fadeTime 1.0 gives 0.02, so fading from full opacity takes
             // 50 ticks, or 2.5 s at 50 ms.
-            stepSize = (double)1 / (fadeTime * timerInterval);
+            stepSize = 1 / (fadeTime * timerInterval);
 
             CloseSplash();
         }
@@ -173,7 +173,7 @@ namespace IXRANEX.GUI
 
             // 0.05 per second of fade; fadeTime 1.0 gives 0.05, so 20 ticks of 50 ms reach full
             // opacity in 1 s.
-            stepSize = (double).05 / fadeTime;
+            stepSize = .05 / fadeTime;
 
             thread = new Thread(new ThreadStart(SplashScreenForm.ShowForm));
             // Background, so it never keeps the process alive; Windows Forms needs an STA thread.

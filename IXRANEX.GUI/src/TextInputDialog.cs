@@ -64,9 +64,7 @@ namespace IXRANEX.GUI
         // text box height. For example, a label of 20, 4 lines and a box of 20 add 60 pixels. A
         // count smaller than the box shrinks the form.
         numLinesToDisplay = value;
-        var num = value;
-        var heightPer = label.Height;
-        var curExpandedHeight = label.Height*num;
+        var curExpandedHeight = label.Height*value;
         var diff = curExpandedHeight - textBox.Height;
         this.Height += diff;
       }

@@ -20,12 +20,10 @@ namespace IXRANEX.Image.ViewTransforms
         {
             // The layer pixels are treated as an encoded image stream, and the palette code below
             // expects at least two entries in it.
-            Bitmap bitmap = null;
-
             // GDI+ may read the stream again while the bitmap lives, so the stream is left open;
             // a MemoryStream holds nothing else to release.
             var stream = new MemoryStream(freehandLayer.pixels);
-            bitmap = new Bitmap(stream);
+            var bitmap = new Bitmap(stream);
 
             // Index 0 is fully transparent and index 1 is the given colour at alpha 128 (about
             // half opacity), so only drawn pixels tint what lies under them.

@@ -22,7 +22,7 @@ namespace IXRANEX.Image.ViewTransforms
 
             // When inverse is false, palette index 0 (unset) is black and set pixels are white;
             // inverse swaps the two.
-            if (inverse == true)
+            if (inverse)
             {
                 return GetBitmap(imageLayer, fgColor, bgColor);
             }

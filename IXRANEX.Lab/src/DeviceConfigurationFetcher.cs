@@ -112,7 +112,7 @@ namespace IXRANEX.Lab
                     {
                         // A null server revision time makes this comparison false, so an unknown
                         // server date takes the local-is-modified path.
-                        var serverConfigIsNewer = configFileLastRevDateTime > deviceConfigurationFileInfo.LastWriteTimeUtc ? true : false; 
+                        var serverConfigIsNewer = configFileLastRevDateTime > deviceConfigurationFileInfo.LastWriteTimeUtc;
                         if (serverConfigIsNewer)
                         {
                             DialogResult dr = MessageBox.Show(

@@ -12,8 +12,7 @@ namespace IXRANEX.Lab
             using (var fileStream = new FileStream(fileName, FileMode.Create))
             using (var binaryWriter = new BinaryWriter(fileStream))
             {
-                byte[] buffer = data;
-                binaryWriter.Write(buffer);
+                binaryWriter.Write(data);
                 binaryWriter.Close();
             }
         }

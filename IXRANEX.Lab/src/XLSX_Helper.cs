@@ -78,7 +78,7 @@ namespace IXRANEX.Lab
                     {
                         shareStringPart = document.WorkbookPart.AddNewPart<SharedStringTablePart>();
                         // Seeds index 0 with an empty string so header names start at index 1.
-                        Int32 temp = InsertSharedStringItem("", shareStringPart);
+                        InsertSharedStringItem("", shareStringPart);
 
                     }
 
@@ -159,7 +159,7 @@ namespace IXRANEX.Lab
                     else
                     {
                         shareStringPart = document.WorkbookPart.AddNewPart<SharedStringTablePart>();
-                        Int32 temp = InsertSharedStringItem("", shareStringPart);
+                        InsertSharedStringItem("", shareStringPart);
                     }
 
                     //Index of Excel row & column
@@ -217,7 +217,7 @@ namespace IXRANEX.Lab
                     else
                     {
                         shareStringPart = document.WorkbookPart.AddNewPart<SharedStringTablePart>();
-                        Int32 temp = InsertSharedStringItem("", shareStringPart);
+                        InsertSharedStringItem("", shareStringPart);
                     }
 
                     //Index of Excel row
@@ -227,7 +227,7 @@ namespace IXRANEX.Lab
                     foreach (int val in values)
                     {
                         // Column is fixed at 1, so every value lands in column A of its own row.
-                        Row row = CreateRow(val, rowIndex, (UInt32)1, shareStringPart);
+                        Row row = CreateRow(val, rowIndex, 1, shareStringPart);
                         //Append data row to sheet
                         sheetData.AppendChild(row);
                         rowIndex++;
@@ -252,9 +252,9 @@ namespace IXRANEX.Lab
 
             foreach (DataColumn col in dataColumnCollection)
             {
-                Int32 temp = InsertSharedStringItem(col.ColumnName, shareStringPart);
+                Int32 sharedStringIndex = InsertSharedStringItem(col.ColumnName, shareStringPart);
                 // The cell stores the shared string index, not the text itself.
-                Cell cell = new Cell() { CellValue = new CellValue(temp.ToString()), DataType = new EnumValue<CellValues>(CellValues.SharedString) };
+                Cell cell = new Cell() { CellValue = new CellValue(sharedStringIndex.ToString()), DataType = new EnumValue<CellValues>(CellValues.SharedString) };
                 row.AppendChild(cell);
                 ColumnIndex++;
             }
