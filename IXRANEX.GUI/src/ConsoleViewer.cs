@@ -78,7 +78,7 @@ namespace IXRANEX.GUI
 			}
 			first = !first;
 			string textAdd = System.Text.Encoding.UTF8.GetString(buffer);
-			AppendText_ThreadSave(textAdd);
+			AppendText_ThreadSafe(textAdd);
 		}
 
     private void InitializeComponent()
@@ -103,7 +103,7 @@ namespace IXRANEX.GUI
 		/// <param name="text">to be appended</param>
 		private delegate void SetTextHandler(string text);
 
-		private void AppendText_ThreadSave(string text)
+		private void AppendText_ThreadSafe(string text)
 		{
 			if (text.Length > 0)
 			{

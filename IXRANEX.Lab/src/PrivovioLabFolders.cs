@@ -68,11 +68,11 @@ namespace IXRANEX.Lab
         /// A null argument means the default user folder. ChangeUserFolder passes only folders it
         /// has already checked exist.
         /// </summary>
-        private static void SetupFolders(string user_userFolder = null)
+        private static void SetupFolders(string userFolder = null)
         {
             // Only USER_FOLDER and the folders derived from it follow this path. App, UserLocal,
             // Workspaces, Logs and Exceptions always stay under the fixed default or app folders.
-            var userFolderPath = user_userFolder ?? DefaultUserFolder;
+            var userFolderPath = userFolder ?? DefaultUserFolder;
             // Check if the UserLocal is already created.
             if (!Directory.Exists(UserLocalFolder))
             {

@@ -29,10 +29,10 @@ namespace IXRANEX.Lab
                     VMImage img = null;
                     // Allocating a 1x1 image makes the imaging library load, and CheckIpp turns a
                     // load failure into a reported error.
-                    Action a1 = () => { img = new VMImage(1, 1, ImageDataFormat.Float1x32f); };
-                    RuntimeDependencyCheckerOnIppAndMKL.CheckIpp(a1);
+                    Action loadImagingLibrary = () => { img = new VMImage(1, 1, ImageDataFormat.Float1x32f); };
+                    RuntimeDependencyCheckerOnIppAndMKL.CheckIpp(loadImagingLibrary);
                     img?.Free();
-                    Action a2 = () =>
+                    Action loadLapack = () =>
                     {
                         // LU factorization of a 3x3 identity matrix forces the LAPACK library to
                         // load. ipiv needs one entry per row.
@@ -42,7 +42,7 @@ namespace IXRANEX.Lab
                         int[] ipiv = new int[3];
                         LAPACK.dgetrf(3, 3, a, ipiv);
                     };
-                    RuntimeDependencyCheckerOnIppAndMKL.CheckIpp(a2);
+                    RuntimeDependencyCheckerOnIppAndMKL.CheckIpp(loadLapack);
                 });
         }
     }
