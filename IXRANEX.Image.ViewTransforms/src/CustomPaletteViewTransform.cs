@@ -53,7 +53,7 @@ namespace IXRANEX.Image.ViewTransforms
         {
             // Valid only when the image carries ViewTransform_CustomPalette extra data; a null
             // image counts as not valid.
-            if (image != null && image.HasExtradataParameters("ViewTransform_CustomPalette"))
+            if (image != null && image.HasExtradataParameters(ImageViewMode.CustomPaletteName))
             {
                 return true;
             }
